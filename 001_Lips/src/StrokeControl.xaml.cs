@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace Lips
+{
+    public partial class StrokeControl : UserControl
+    {
+        public StrokeControl()
+        {
+            // Loads the XAML; the edgeStroke images are null until this runs.
+            InitializeComponent();
+        }
+
+        public void Init()
+        {
+        }
+    }
+}

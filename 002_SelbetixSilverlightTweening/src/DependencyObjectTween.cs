@@ -1,0 +1,40 @@
+using System;
+using System.Windows;
+using System.Windows.Threading;
+using System.Windows.Media.Effects;
+using Selbetix.Silverlight.Effects;
+using Selbetix.Silverlight.Extensions;
+using Selbetix.Silverlight.Tweening.Easing;
+
+namespace Selbetix.Silverlight.Tweening
+{
+    /// <summary>
+    /// Tweens any dependency property whose value type matches T.
+    /// </summary>
+    public sealed class DependencyObjectTween<T> : Tween<T> where T : new()
+    {
+        internal DependencyObjectTween(DependencyObject obj, DependencyProperty prop, EasingFunc func, T start, T finish, TimeSpan duration, TimeSpan delay)
+            : base(obj, func, start, finish, duration, delay)
+        {
+            _Property = prop;
+        }
+
+        DependencyProperty _Property;
+
+        private bool motionStarted = false;
+
+        /// <summary>
+        /// Gets or set the current position.
+        /// </summary>
+        protected internal override T CurrentPosition
+        {
+            get
+            {
+                // The value is read back from the property, so it also reflects changes made by
+                // other code.
+                var toret = (T)Object.GetValue(_Property);
+                return toret;
+            }
+        }
+    }
+}
