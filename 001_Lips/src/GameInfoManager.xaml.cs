@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 
 namespace Lips
 {
+    public delegate void GameInfoEventHandler(object sender, EventArgs e);
+
     public partial class GameInfoManager : UserControl
     {
         // events:

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using Selbetix.Silverlight.Tweening;
 using Selbetix.Silverlight.Tweening.Easing;
 using System.Windows.Threading;
@@ -11,6 +10,8 @@ using System.Windows.Media.Imaging;
 
 
 namespace Lips {
+	public delegate void IntroRolloverEventHandler(object sender, EventArgs e);
+
 	public partial class IntroRolloverManager : UserControl {
 		public event IntroRolloverEventHandler IntroRolloverClick;
 

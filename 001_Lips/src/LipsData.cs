@@ -4,9 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using System.Xml.Linq;
 
 namespace Lips

@@ -1,16 +1,15 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System;
 using System.Collections.Generic;
 
 namespace Lips
 {
+	public delegate void LipsKaraokeRoomEventHandler(object sender, EventArgs e);
+
 	public partial class LipsKaraokeRoom : UserControl
 	{
         public event LipsKaraokeRoomEventHandler EnterComplete;
@@ -46,13 +45,13 @@ namespace Lips
             mLipsData = LipsData.GetRoomInfo(roomId);
             mVidList = new List<LipsMediaPlayer>();
             mVidMap = new Dictionary<LipsData.DirectionId, RoomTransition>();
-            mVidMap.Add(LipsData.DirectionId.DOWN,
+            mVidMap.Add(LipsData.DirectionId.down,
                 new RoomTransition() { inVid = video_in_down, outVid = video_out_down });
-            mVidMap.Add(LipsData.DirectionId.LEFT,
+            mVidMap.Add(LipsData.DirectionId.left,
                 new RoomTransition() { inVid = video_in_left, outVid = video_out_left });
-            mVidMap.Add(LipsData.DirectionId.RIGHT,
+            mVidMap.Add(LipsData.DirectionId.right,
                 new RoomTransition() { inVid = video_in_right, outVid = video_out_right });
-            mVidMap.Add(LipsData.DirectionId.UP,
+            mVidMap.Add(LipsData.DirectionId.up,
                 new RoomTransition() { inVid = video_in_up, outVid = video_out_up });
             InitHotspot(this.hotspot);
         }

@@ -3,10 +3,12 @@ namespace Lips {
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Controls;
-	using System.Windows.Ink;
 	using System.Windows.Input;
-	using System.Windows.Media.Animation;
+	using Selbetix.Silverlight.Tweening;
+	using Selbetix.Silverlight.Tweening.Easing;
 
+
+	public delegate void RoomEventHandler ( object sender, RoomEventArgs e );
 
 	public partial class LipsRoomManager : UserControl {
 
@@ -19,6 +21,11 @@ namespace Lips {
 		/// </summary>
 		Dictionary<LipsData.RoomId, LipsKaraokeRoom> roomMap;
 		LipsData.DirectionId currentTransitionDirection;
+
+		private const double ANIM_OVER_DIST = 16;
+		private const double ANIM_TIME = 0.15;
+		Tween<double> animTween;
+		DependencyProperty animProperty = Canvas.LeftProperty;
 
 		public Dictionary<LipsData.RoomId, double> DownloadProgressMap;
 		public Dictionary<LipsData.DirectionId, LipsData.RoomId> DirectionMap;
@@ -105,10 +112,24 @@ namespace Lips {
 			} 
 		}
 
+		/// <summary>
+		/// Nudges the center room toward the hovered arrow by the arrow's own hover travel, over
+		/// the arrow's animation time.
+		/// </summary>
 		public void Animate ( LipsData.DirectionId directionId ) {
+			bool side = directionId == LipsData.DirectionId.left || directionId == LipsData.DirectionId.right;
+			double sign = (directionId == LipsData.DirectionId.left || directionId == LipsData.DirectionId.up) ? -1 : 1;
+			AnimateTo(side ? Canvas.LeftProperty : Canvas.TopProperty, sign * ANIM_OVER_DIST);
 		}
 
 		public void AnimateBack () {
+			AnimateTo(animProperty, 0);
+		}
+
+		private void AnimateTo ( DependencyProperty property, double target ) {
+			Tweener<double>.RemoveTween(animTween);
+			animProperty = property;
+			animTween = Tweener<double>.CreateTween(CenterRoom, property, Quad.EaseOut, (double)CenterRoom.GetValue(property), target, TimeSpan.FromSeconds(ANIM_TIME));
 		}
 
 		public void SyncAudio () {

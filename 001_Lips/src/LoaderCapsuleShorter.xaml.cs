@@ -2,9 +2,7 @@ namespace Lips {
 	using System;
 	using System.Windows;
 	using System.Windows.Controls;
-	using System.Windows.Ink;
 	using System.Windows.Media;
-	using System.Windows.Media.Animation;
 	using System.Windows.Media.Imaging;
 
 	using Selbetix.Silverlight.Tweening;

@@ -3,9 +3,8 @@ namespace Lips {
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Controls;
-	using System.Windows.Ink;
-	using System.Windows.Media.Animation;
-	using Selbetix.Silverlight.Behaviors.MotionBehaviors;
+
+	public delegate void NavigationEventHandler ( object sender, NavigationEventArgs e );
 
 	public partial class NavManager : UserControl {
 

@@ -3,9 +3,9 @@ namespace Lips {
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Controls;
-	using System.Windows.Ink;
-	using System.Windows.Media.Animation;
 
+
+	public delegate void PauseEventHandler ( object sender, EventArgs e );
 
 	public partial class PauseManager : UserControl {
 

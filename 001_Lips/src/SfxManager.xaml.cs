@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 
 namespace Lips {
     public partial class SfxManager : UserControl {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 
 namespace Lips {
 	public partial class TintManager : UserControl {

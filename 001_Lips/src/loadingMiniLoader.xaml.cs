@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using Selbetix.Silverlight.Tweening;
+using Selbetix.Silverlight.Tweening.Easing;
 #endregion
 namespace Lips
 {
@@ -29,7 +30,7 @@ namespace Lips
 		public void Hide()
 		{
 			// Fades the whole control from 1 to 0 over 1 second, starting after an 8 second delay.
-			tweenMe = Tweener<double>.CreateTween(this, OpacityProperty, Easing.Quad.EaseOut, 1, 0, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(8));
+			tweenMe = Tweener<double>.CreateTween(this, OpacityProperty, Quad.EaseOut, 1, 0, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(8));
 
 
 			tweenMe.MotionFinished += tweenMe_MotionFinished;
@@ -62,9 +63,9 @@ namespace Lips
 		{
 			// Opacity is set to 0 first because the tween reads its start value from it.
 			dot.Opacity = 0;
-			tween = Tweener<double>.CreateTween(dot, OpacityProperty, Easing.Quad.EaseOut, dot.Opacity, 1, TimeSpan.FromSeconds(duration), TimeSpan.FromSeconds(delay));
-			// Reverse plays each fade back down after it reaches 1, giving the pulse.
-			tween.FinishedBehavior = ClockFinishedBehavior.Reverse;
+			tween = Tweener<double>.CreateTween(dot, OpacityProperty, Quad.EaseOut, dot.Opacity, 1, TimeSpan.FromSeconds(duration), TimeSpan.FromSeconds(delay));
+			// Yoyo plays each fade back down after it reaches 1, giving the pulse.
+			tween.FinishedBehavior = ClockFinishedBehavior.Yoyo;
 		}
 
 	}

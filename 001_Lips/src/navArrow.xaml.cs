@@ -11,6 +11,8 @@ using System.Windows.Media;
 #endregion
 namespace Lips
 {
+	public delegate void NavArrowClickEventHandler( object sender, EventArgs e );
+
 	public partial class NavArrow : UserControl
 	{
 		private const double ANIM_OUT_POS = -52;
@@ -58,17 +60,18 @@ namespace Lips
 
 			assetMap = new Dictionary<LipsData.RoomId, ArrowAsset>()
 			{
-				{  LipsData.RoomId.blue , new ArrowAsset() {  arrow_short = asset_short_blue,arrow_long = asset_long_blue, load_bar = asset_load_bar_blue, load_bg = asset_load_bg}},
-				{  LipsData.RoomId.green , new ArrowAsset() {  arrow_short = asset_short_green,arrow_long = asset_long_green, load_bar = asset_load_bar_green, load_bg = asset_load_bg}},
-				{  LipsData.RoomId.purple , new ArrowAsset() {  arrow_short = asset_short_purple,arrow_long = asset_long_purple, load_bar = asset_load_bar_purple, load_bg = asset_load_bg}},
-				{  LipsData.RoomId.white , new ArrowAsset() {  arrow_short = asset_short_white,arrow_long = asset_long_white, load_bar = asset_load_bar_white, load_bg = asset_load_bg}},
-				{  LipsData.RoomId.yellow , new ArrowAsset() {  arrow_short = asset_short_yellow,arrow_long = asset_long_yellow, load_bar = asset_load_bar_yellow, load_bg = asset_load_bg}},
+				{  LipsData.RoomId.bloom , new ArrowAsset() {  arrow_short = asset_short_blue,arrow_long = asset_long_blue, load_bar = asset_load_bar_blue, load_bg = asset_load_bg}},
+				{  LipsData.RoomId.ruby , new ArrowAsset() {  arrow_short = asset_short_green,arrow_long = asset_long_green, load_bar = asset_load_bar_green, load_bg = asset_load_bg}},
+				{  LipsData.RoomId.bust , new ArrowAsset() {  arrow_short = asset_short_purple,arrow_long = asset_long_purple, load_bar = asset_load_bar_purple, load_bg = asset_load_bg}},
+				{  LipsData.RoomId.mercy , new ArrowAsset() {  arrow_short = asset_short_white,arrow_long = asset_long_white, load_bar = asset_load_bar_white, load_bg = asset_load_bg}},
+				{  LipsData.RoomId.umbrella , new ArrowAsset() {  arrow_short = asset_short_yellow,arrow_long = asset_long_yellow, load_bar = asset_load_bar_yellow, load_bg = asset_load_bg}},
 			};
 			// Both canvases start off-screen at the out position, with the loader active until
 			// progress reaches 1.
 			arrow.SetValue( Canvas.TopProperty, ANIM_OUT_POS );
 			loader.SetValue( Canvas.TopProperty, ANIM_OUT_POS );
 			mActiveElement = loader;
+			arrow.Visibility = Visibility.Collapsed;
 			TurnOffAssets();
 		}
 
@@ -250,7 +253,7 @@ namespace Lips
 		{
 			if ( mVisible )
 			{
-				SfxManager.PlaySfx( LipsData.SfxId.gameInfo_show );
+				SfxManager.PlaySfx( LipsData.SfxId.arrow_over );
 				mTargetYPos = ANIM_OVER_POS;
 				if( NavArrowOver != null ) NavArrowOver( this, EventArgs.Empty );
 			}

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Threading;
-using System.Windows.Media.Effects;
-using Selbetix.Silverlight.Effects;
 using Selbetix.Silverlight.Extensions;
 using Selbetix.Silverlight.Tweening.Easing;
 
@@ -34,6 +32,27 @@ namespace Selbetix.Silverlight.Tweening
                 // other code.
                 var toret = (T)Object.GetValue(_Property);
                 return toret;
+            }
+            set
+            {
+                // MotionStarted fires on the first write, that is the first tick after the delay.
+                if (!motionStarted)
+                {
+                    motionStarted = true;
+                    this.OnMotionStarted(EventArgs.Empty);
+                }
+                var now = DateTime.Now;
+                // Once the duration has passed, the value is forced to Finish.
+                if (now.Subtract(Duration) >= ClockStart)
+                    value = this.Finish;
+                // Writing and MotionChanged are skipped when the value is unchanged.
+                if (!Equals(value, CurrentPosition))
+                {
+                    Object.SetValue(_Property, value);
+                    base.OnMotionChanged(new TweenMotionChangedEventArgs<T>(this));
+                }
+                if (now.Subtract(Duration) >= ClockStart)
+                    OnMotionFinished(EventArgs.Empty);
             }
         }
     }

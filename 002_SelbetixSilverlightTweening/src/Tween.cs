@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
-using System.Windows.Media.Effects;
-using Selbetix.Silverlight.Effects;
 using Selbetix.Silverlight.Extensions;
 using Selbetix.Silverlight.Tweening.Easing;
 

@@ -12,6 +12,8 @@ namespace Lips.Xml
         public Exception Error;
     }
 
+    public delegate void XmlLoaderEventHandler(object sender, XmlLoaderEventArgs e);
+
     /// <summary>
     /// Starts the download as soon as it is constructed, and reports the result once through the
     /// handler it was given.
