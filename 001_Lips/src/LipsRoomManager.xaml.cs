@@ -128,6 +128,10 @@ namespace Lips {
 
 		private void AnimateTo ( DependencyProperty property, double target ) {
 			Tweener<double>.RemoveTween(animTween);
+			// A room left while nudged (the arrow hides on click, so no AnimateBack came) is put back.
+			if (animTween != null && animTween.Object != CenterRoom) {
+				animTween.Object.SetValue(animProperty, 0.0);
+			}
 			animProperty = property;
 			animTween = Tweener<double>.CreateTween(CenterRoom, property, Quad.EaseOut, (double)CenterRoom.GetValue(property), target, TimeSpan.FromSeconds(ANIM_TIME));
 		}
