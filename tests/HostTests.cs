@@ -106,12 +106,15 @@ namespace Tests
         [Fact]
         public void StartingThePartyShowsTheLoadingScreenUntilTheFirstRoomIsIn()
         {
-            var output = Run("wait 0.5; click introRolloverManager.hotspot; wait 0.8; show; wait 1.5; show; wait 3", "--kbps", "64");
+            // Closing the info panel during loading starts the party a second time; the room still enters once.
+            var output = Run("wait 0.5; click introRolloverManager.hotspot; wait 0.8; show; click gameInfoManager.info_info.HotSpot2; wait 1.5; show; wait 3",
+                "--kbps", "64");
             var pct = new Regex("text_pct \"(\\d+)\"");
             int Highest(string show) => pct.Matches(show).Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(-1).Max();
             Assert.Contains("LoadingManager loadingManager", Show(output, 1));
             Assert.True(Highest(Show(output, 2)) > Highest(Show(output, 1)), output);
             InOrder(output, "page: Track(Lips, en-US, Room, bustEntered)", "page: Track(Lips, en-US, Landing, PartyStarted)");
+            Assert.Single(Regex.Matches(output, "bustEntered"));
             Assert.Contains("media: play media/bust/main.wav", output);
             Assert.Contains("media: play media/bust/vox.wav", output);
         }

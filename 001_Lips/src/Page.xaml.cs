@@ -277,7 +277,8 @@ namespace Lips {
             // Progress runs from 0 to 1. Below 1, the loading screen is shown and this method runs
             // again when LoadingComplete fires.
             if (roomManager.CenterRoomDownloadProgress < 1) {
-                // Each call that reaches this branch adds another handler.
+                // The handler is removed first, so it is attached at most once.
+                loadingManager.LoadingComplete -= loadingManager_LoadingComplete;
                 loadingManager.LoadingComplete += loadingManager_LoadingComplete;
                 loadingManager.Show();
                 return;
