@@ -45,6 +45,11 @@ namespace Tests
             Assert.Contains("changed", events);
             Assert.Equal(new[] { "finished" }, events.SkipWhile(e => e != "finished"));
             Assert.Equal(ClockStatus.Finished, tween.Status);
+
+            // A second tween of the same property moves the same transform back.
+            Tweener.CreateTween(element, TweenProperty.OffsetX, Quad.EaseOut, 50, 0, TimeSpan.FromSeconds(0.1));
+            Run(0.2);
+            Assert.Equal(0, ((TranslateTransform)((TransformGroup)element.RenderTransform).Children.Single()).X);
         }
 
         [Fact]
@@ -132,6 +137,15 @@ namespace Tests
         public void RemoveTweenStopsTheMotion()
         {
             var element = new Canvas();
+            // A tween registered right after the last one was removed is still ticked once an interval.
+            Tweener<double>.RemoveTween(Tweener<double>.CreateTween(element, UIElement.OpacityProperty, Linear.EaseNone, 0, 1, TimeSpan.FromSeconds(1)));
+            var ticks = 0;
+            var next = Tweener<double>.CreateTween(element, UIElement.OpacityProperty, Linear.EaseNone, 0, 1, TimeSpan.FromSeconds(1));
+            next.MotionChanged += (s, e) => ticks++;
+            Run(0.3);
+            Tweener<double>.RemoveTween(next);
+            Assert.InRange(ticks, 1, 16);
+
             var tween = Tweener<double>.CreateTween(element, UIElement.OpacityProperty, Linear.EaseNone, 0, 1, TimeSpan.FromSeconds(0.3));
             Run(0.05);
             Tweener<double>.RemoveTween(tween);

@@ -23,6 +23,8 @@ namespace Selbetix.Silverlight.Tweening
 
         static void InitTimer()
         {
+            if (timer != null)
+                timer.Stop();
             timer = new DispatcherTimer();
             timer.Interval = tickInterval;
             timer.Tick += new EventHandler(timer_Tick);
@@ -45,8 +47,8 @@ namespace Selbetix.Silverlight.Tweening
 
         internal static void RegisterClockTicker(ClockTicker item)
         {
-            // An empty list is replaced and a new timer started, because timer_Tick stopped the
-            // old one.
+            // An empty list is replaced and a new timer started; the old one is stopped first, as
+            // timer_Tick may not have stopped it yet.
             if (tickHandlerList == null || tickHandlerList.Count == 0)
             {
                 tickHandlerList = new List<ClockTicker>();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
@@ -8,8 +9,8 @@ using Selbetix.Silverlight.Tweening.Easing;
 namespace Selbetix.Silverlight.Tweening
 {
     /// <summary>
-    /// Tweens one double value of a UIElement through a transform of its own, added to the
-    /// element's RenderTransform.
+    /// Tweens one double value of a UIElement through a transform of the element's RenderTransform,
+    /// added by the first tween that needs its kind.
     /// </summary>
     public sealed class UIElementTween : Tween<Double>
     {
@@ -17,8 +18,6 @@ namespace Selbetix.Silverlight.Tweening
             : base(obj, func, start, finish, duration, delay)
         {
             _Property = prop;
-            // This runs in the constructor, so every instance adds one more transform to the
-            // element, even for the same property.
             InitializeTransform();
         }
 
@@ -29,7 +28,7 @@ namespace Selbetix.Silverlight.Tweening
             if (Element.RenderTransform == null)
                 Element.RenderTransform = new TransformGroup();
             // An existing single transform is wrapped in a group so it keeps applying while the
-            // tween's transform is appended after it.
+            // tween's transform, if of another kind, is appended after it.
             if (!(Element.RenderTransform is TransformGroup))
             {
                 var t = Element.RenderTransform;
@@ -57,7 +56,14 @@ namespace Selbetix.Silverlight.Tweening
                     specificTransform = new ScaleTransform();
                     break;
             }
-            ((TransformGroup)Element.RenderTransform).Children.Add(specificTransform);
+            // A transform of the same kind already in the group is reused, so a later tween goes
+            // on from the value an earlier one left.
+            var children = ((TransformGroup)Element.RenderTransform).Children;
+            var existing = children.FirstOrDefault(c => c.GetType() == specificTransform.GetType());
+            if (existing != null)
+                specificTransform = existing;
+            else
+                children.Add(specificTransform);
         }
 
         UIElement Element { get { return (UIElement)this.Object; } }
