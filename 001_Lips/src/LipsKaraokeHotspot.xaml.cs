@@ -61,6 +61,7 @@ namespace Lips
 		private void Rollover( )
 		{
 			// Each Show restarts the sheen from frame 0, even while it is already playing.
+			sheen_canvas.Children[mCurrentImageIndex].Visibility = Visibility.Collapsed;
 			mCurrentImageIndex = 0;
 			
 			if (mUpdateTimer.IsEnabled == false)

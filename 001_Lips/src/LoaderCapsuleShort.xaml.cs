@@ -40,6 +40,7 @@ namespace Lips {
 			Uri il = new Uri(path, UriKind.RelativeOrAbsolute);
 			ImageSource image = new BitmapImage(il);
 			small_image.Source = image;
+			small_image.Visibility = Visibility.Collapsed;
 			sparkles.Children.Add(small_image);
 		}
 
