@@ -42,7 +42,7 @@ namespace Selbetix.Silverlight.Tweening
             }
             // thread-safe...
             lock (tickHandlerList)
-                tickHandlerList.ToList().ForEach(new Action<ClockTicker>((item) => { item.HandleTick(); }));
+                tickHandlerList.ToList().ForEach(item => item.HandleTick());
         }
 
         internal static void RegisterClockTicker(ClockTicker item)

@@ -30,8 +30,7 @@ namespace Selbetix.Silverlight.Tweening
             {
                 // The value is read back from the property, so it also reflects changes made by
                 // other code.
-                var toret = (T)Object.GetValue(_Property);
-                return toret;
+                return (T)Object.GetValue(_Property);
             }
             set
             {

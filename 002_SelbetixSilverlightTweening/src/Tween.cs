@@ -45,63 +45,58 @@ namespace Selbetix.Silverlight.Tweening
 
         protected internal override void HandleTick()
         {
-            var me = this;
             DateTime now = DateTime.Now;
             // A tick only moves the tween once its delay has run out and it is Playing; paused,
             // stopped or finished tweens keep their current value.
-            var ticking = now >= me.ClockStart && me.Status == ClockStatus.Playing;
+            var ticking = now >= ClockStart && Status == ClockStatus.Playing;
             if (ticking)
             {
                 // Elapsed is stored so that Resume can rebuild ClockStart after a pause.
-                me.Elapsed = now.Subtract(me.ClockStart);
-                double t = now.Subtract(me.ClockStart).TotalSeconds;
-                var d = me.Duration.TotalSeconds;
-                // varios stripping
-                var persistantType = new T();
+                Elapsed = now.Subtract(ClockStart);
+                double t = now.Subtract(ClockStart).TotalSeconds;
+                var d = Duration.TotalSeconds;
+                var sample = new T();
                 // A new T() is used only to test the type; Start and Finish are never inspected,
                 // so the branch depends on T alone.
-                if (persistantType is Color)
+                if (sample is Color)
                 {
-                    Color start = (Color)Convert.ChangeType(me.Start, typeof(Color), null),
-                        end = (Color)Convert.ChangeType(me.Finish, typeof(Color), null),
+                    Color start = (Color)Convert.ChangeType(Start, typeof(Color), null),
+                        end = (Color)Convert.ChangeType(Finish, typeof(Color), null),
                         current = new Color();
 
                     // Each channel is eased separately and clamped to 0..255 before the byte cast,
                     // because overshooting curves could leave that range and wrap. Example: easing
                     // from A=200 to A=255 that overshoots to 262 is held at 255.
-                    current.A = (byte)me.EasingFunc(t, start.A, end.A - start.A, d).SetInRange(0, 255);
-                    current.R = (byte)me.EasingFunc(t, start.R, end.R - start.R, d).SetInRange(0, 255);
-                    current.G = (byte)me.EasingFunc(t, start.G, end.G - start.G, d).SetInRange(0, 255);
-                    current.B = (byte)me.EasingFunc(t, start.B, end.B - start.B, d).SetInRange(0, 255);
-                    me.CurrentPosition = (T)Convert.ChangeType(current, typeof(T), null);
+                    current.A = (byte)EasingFunc(t, start.A, end.A - start.A, d).SetInRange(0, 255);
+                    current.R = (byte)EasingFunc(t, start.R, end.R - start.R, d).SetInRange(0, 255);
+                    current.G = (byte)EasingFunc(t, start.G, end.G - start.G, d).SetInRange(0, 255);
+                    current.B = (byte)EasingFunc(t, start.B, end.B - start.B, d).SetInRange(0, 255);
+                    CurrentPosition = (T)Convert.ChangeType(current, typeof(T), null);
                 }
-                else if (persistantType is Point)
+                else if (sample is Point)
                 {
-                    var start = (Point)Convert.ChangeType(me.Start, typeof(Point), null);
-                    var end = (Point)Convert.ChangeType(me.Finish, typeof(Point), null);
+                    var start = (Point)Convert.ChangeType(Start, typeof(Point), null);
+                    var end = (Point)Convert.ChangeType(Finish, typeof(Point), null);
                     var curr = new Point();
                     // X and Y are eased independently with the same t and d, so both arrive
                     // together.
-                    curr.X = me.EasingFunc(t, start.X, end.X - start.X, d);
-                    curr.Y = me.EasingFunc(t, start.Y, end.Y - start.Y, d);
-                    me.CurrentPosition = (T)Convert.ChangeType(curr, typeof(T), null);
+                    curr.X = EasingFunc(t, start.X, end.X - start.X, d);
+                    curr.Y = EasingFunc(t, start.Y, end.Y - start.Y, d);
+                    CurrentPosition = (T)Convert.ChangeType(curr, typeof(T), null);
                 }
-                else if (persistantType is Int32 || persistantType is Double || persistantType is Single)
+                else if (sample is Int32 || sample is Double || sample is Single)
                 {
                     // Int32, Double and Single are all eased as double and converted back to T;
                     // for Int32 the result is rounded by Convert.ChangeType.
-                    var start = Convert.ToDouble(me.Start);
+                    var start = Convert.ToDouble(Start);
                     // The easing functions take a change amount, not an end value. Example: Start
                     // 10, Finish 50 gives a change of 40.
-                    var end = Convert.ToDouble(me.Finish) - Convert.ToDouble(me.Start);
-                    if (ticking)
-                    {
-                        var curr = me.EasingFunc(t, start, end, d);
-                        me.CurrentPosition = (T)Convert.ChangeType(curr, typeof(T), null);
-                    }
+                    var end = Convert.ToDouble(Finish) - Convert.ToDouble(Start);
+                    var curr = EasingFunc(t, start, end, d);
+                    CurrentPosition = (T)Convert.ChangeType(curr, typeof(T), null);
                 }
                 else
-                    throw new Exception(string.Format("Tweener doesn't support properties of type {0}.", persistantType));
+                    throw new Exception(string.Format("Tweener doesn't support properties of type {0}.", sample));
             }
         }
 

@@ -28,11 +28,11 @@ namespace Selbetix.Silverlight.Tweening
             if (duration < TimeSpan.Zero) throw new ArgumentOutOfRangeException("duration");
             if (delay < TimeSpan.Zero) throw new ArgumentOutOfRangeException("delay");
 
-            var toret = new DependencyObjectTween<T>(obj, prop, func, start, finish, duration, delay) as Tween<T>;
+            Tween<T> tween = new DependencyObjectTween<T>(obj, prop, func, start, finish, duration, delay);
             // Registration starts the shared timer if it is not running, so the tween begins
             // moving at once after the delay.
-            RegisterTween(toret);
-            return toret;
+            RegisterTween(tween);
+            return tween;
         }
 
         #endregion
