@@ -101,7 +101,7 @@ namespace Tests
                 room.StartStreamingMedia();
                 Assert.True(room.video_vox.Downloading);
                 Assert.False(room.video_main.Downloading);
-                while (room.video_vox.DownLoadProgress < 1)
+                while (room.video_vox.DownloadProgress < 1)
                     PluginHost.Run(TimeSpan.FromMilliseconds(20));
 
                 // vox (weight .1) is in: main starts, and counts for 1 of the 2.7 in all.
@@ -115,7 +115,7 @@ namespace Tests
                     PluginHost.Run(TimeSpan.FromMilliseconds(20));
                     var progress = room.DownloadProgress;
                 }
-                Assert.InRange(room.video_main.DownLoadProgress, 0.5, 0.99);
+                Assert.InRange(room.video_main.DownloadProgress, 0.5, 0.99);
 
                 while (room.DownloadProgress < 1)
                     PluginHost.Run(TimeSpan.FromMilliseconds(20));

@@ -80,8 +80,8 @@ namespace Lips
 		public void Update()
 		{
 			// Raised once, when all three intro media are in.
-			if (!mbDownloadComplete && video_intro.DownLoadProgress >= 1
-				&& video_loop.DownLoadProgress >= 1 && audio_music.DownLoadProgress >= 1)
+			if (!mbDownloadComplete && video_intro.DownloadProgress >= 1
+				&& video_loop.DownloadProgress >= 1 && audio_music.DownloadProgress >= 1)
 			{
 				mbDownloadComplete = true;
 				if (IntroDownloadComplete != null)

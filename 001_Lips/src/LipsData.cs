@@ -64,8 +64,8 @@ namespace Lips
                 // Tokens are replaced before anything is read, so every stored value already holds
                 // the real address and language. The base URL is substituted first, so a
                 // "$langId$" inside the base URL also gets replaced by the second pass.
-                ReplaceBaseUrl(element, BASE_URL_TOKEN, baseUrl);
-                ReplaceBaseUrl(element, LANG_ID_TOKEN, langId);
+                ReplaceToken(element, BASE_URL_TOKEN, baseUrl);
+                ReplaceToken(element, LANG_ID_TOKEN, langId);
 
                 LoadConstants(element);
                 LoadLists(element);
@@ -81,7 +81,7 @@ namespace Lips
         /// therefore visited more than once, but a second Replace finds no token and changes
         /// nothing.
         /// </summary>
-        private static void ReplaceBaseUrl(XElement element, String token, String newString)
+        private static void ReplaceToken(XElement element, String token, String newString)
         {
             if (element != null)
             {
@@ -93,7 +93,7 @@ namespace Lips
 
                 foreach (XElement child in element.Descendants())
                 {
-                    ReplaceBaseUrl(child, token, newString);
+                    ReplaceToken(child, token, newString);
                 }
             }
         }
@@ -179,10 +179,10 @@ namespace Lips
                         info.out_right = r.Attribute("out_right").Value;
                         info.out_up = r.Attribute("out_up").Value;
 
-                        RoomId idEtest = (RoomId)Enum.Parse(typeof(RoomId), id, true);
+                        RoomId roomId = (RoomId)Enum.Parse(typeof(RoomId), id, true);
                         // A second entry for the same room, even from another sitedata block,
                         // throws.
-                        data.Add(idEtest, info);
+                        data.Add(roomId, info);
                     }
                 }
             }
@@ -211,8 +211,8 @@ namespace Lips
                         info.image_scrub = r.Attribute("image_scrub").Value;
                         info.image_scrubBg = r.Attribute("image_scrubBg").Value;
 
-                        RoomId idEtest = (RoomId)Enum.Parse(typeof(RoomId), id, true);
-                        pauseInfoData.Add(idEtest, info);
+                        RoomId roomId = (RoomId)Enum.Parse(typeof(RoomId), id, true);
+                        pauseInfoData.Add(roomId, info);
                     }
                 }
             }
@@ -243,8 +243,8 @@ namespace Lips
                     String id = r.Attribute("id").Value;
                     if (Enum.IsDefined(typeof(SfxId), id))
                     {
-                        SfxId idEtest = (SfxId)Enum.Parse(typeof(SfxId), id, true);
-                        SfxAssets.Add(idEtest, r.Attribute("value").Value);
+                        SfxId sfxId = (SfxId)Enum.Parse(typeof(SfxId), id, true);
+                        SfxAssets.Add(sfxId, r.Attribute("value").Value);
                     }
                 }
             }

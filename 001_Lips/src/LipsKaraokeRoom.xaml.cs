@@ -22,7 +22,7 @@ namespace Lips
         /// </summary>
         private const double MAX_VIDEO_SYNC_DELTA = 0.1;
 
-        private LipsData.RoomInfo mLipsData;
+        private LipsData.RoomInfo mRoomInfo;
         private Dictionary<LipsData.DirectionId, RoomTransition> mVidMap;
         private List<LipsMediaPlayer> mVidList;
         private bool mbMainVidComplete = false;
@@ -42,7 +42,7 @@ namespace Lips
         {
             this.Visibility = System.Windows.Visibility.Collapsed;
             mRoomId = roomId;
-            mLipsData = LipsData.GetRoomInfo(roomId);
+            mRoomInfo = LipsData.GetRoomInfo(roomId);
             mVidList = new List<LipsMediaPlayer>();
             mVidMap = new Dictionary<LipsData.DirectionId, RoomTransition>();
             mVidMap.Add(LipsData.DirectionId.down,
@@ -64,7 +64,7 @@ namespace Lips
             spot.hotspot.MouseEnter += new System.Windows.Input.MouseEventHandler(HotSpot_MouseEnter);
             spot.hotspot.MouseLeave += new System.Windows.Input.MouseEventHandler(HotSpot_MouseLeave);
 
-            Uri uri = new Uri(mLipsData.rolloverImage, UriKind.RelativeOrAbsolute);
+            Uri uri = new Uri(mRoomInfo.rolloverImage, UriKind.RelativeOrAbsolute);
             ImageSource i = new BitmapImage(uri);
             spot.hotspot_image.Source = i;
         }
@@ -80,14 +80,14 @@ namespace Lips
             GenericInitVid(player, source);
             // Each transition clip counts a fifth as much as main (weight 1) toward overall
             // progress.
-            player.DownLoadProgressWeight = .2;
+            player.DownloadProgressWeight = .2;
             player.Complete += new LipsMediaPlayerEventHandler(inVid_Complete);
         }
 
         private void InitOutVid(LipsMediaPlayer player, string source)
         {
             GenericInitVid(player, source);
-            player.DownLoadProgressWeight = .2;
+            player.DownloadProgressWeight = .2;
             player.Complete += new LipsMediaPlayerEventHandler(outVid_Complete);
         }
 
@@ -95,7 +95,7 @@ namespace Lips
         {
             GenericInitVid(player, source);
             // Vox counts a tenth as much as main toward overall progress.
-            player.DownLoadProgressWeight = .1;
+            player.DownloadProgressWeight = .1;
         }
 
         private void GenericInitVid(LipsMediaPlayer player, string source)
@@ -107,16 +107,16 @@ namespace Lips
         public void StartStreamingMedia()
         {
             // The add order here fixes the download order, so vox must stay first.
-            InitVoxVid(this.video_vox, mLipsData.vox);
-            InitMainVid(this.video_main, mLipsData.main);
-            InitInVid(this.video_in_down, mLipsData.in_down);
-            InitInVid(this.video_in_left, mLipsData.in_left);
-            InitInVid(this.video_in_right, mLipsData.in_right);
-            InitInVid(this.video_in_up, mLipsData.in_up);
-            InitOutVid(this.video_out_down, mLipsData.out_down);
-            InitOutVid(this.video_out_left, mLipsData.out_left);
-            InitOutVid(this.video_out_right, mLipsData.out_right);
-            InitOutVid(this.video_out_up, mLipsData.out_up);
+            InitVoxVid(this.video_vox, mRoomInfo.vox);
+            InitMainVid(this.video_main, mRoomInfo.main);
+            InitInVid(this.video_in_down, mRoomInfo.in_down);
+            InitInVid(this.video_in_left, mRoomInfo.in_left);
+            InitInVid(this.video_in_right, mRoomInfo.in_right);
+            InitInVid(this.video_in_up, mRoomInfo.in_up);
+            InitOutVid(this.video_out_down, mRoomInfo.out_down);
+            InitOutVid(this.video_out_left, mRoomInfo.out_left);
+            InitOutVid(this.video_out_right, mRoomInfo.out_right);
+            InitOutVid(this.video_out_up, mRoomInfo.out_up);
             // Only the first clip is started here; the rest are chained from DownloadProgress.
             mVidList[0].StartDownloading();
         }
@@ -246,12 +246,12 @@ namespace Lips
                 // must be polled.
                 for (int i = 0; i < mVidList.Count; i++)
                 {
-                    progress += mVidList[i].DownLoadProgress * mVidList[i].DownLoadProgressWeight;
-                    sumWeights += mVidList[i].DownLoadProgressWeight;
+                    progress += mVidList[i].DownloadProgress * mVidList[i].DownloadProgressWeight;
+                    sumWeights += mVidList[i].DownloadProgressWeight;
                     // A clip with weight below 1 must finish before the next one starts; a clip
                     // left at weight 1 (main) only needs to pass 50% before the next begins.
-                    if (((mVidList[i].DownLoadProgressWeight < 1) && (mVidList[i].DownLoadProgress >= 1))
-                        || ((mVidList[i].DownLoadProgressWeight == 1) && (mVidList[i].DownLoadProgress > .50)))
+                    if (((mVidList[i].DownloadProgressWeight < 1) && (mVidList[i].DownloadProgress >= 1))
+                        || ((mVidList[i].DownloadProgressWeight == 1) && (mVidList[i].DownloadProgress > .50)))
                     {
                         if (i + 1 < mVidList.Count && !mVidList[i + 1].Downloading) // start the next video download.
                         {

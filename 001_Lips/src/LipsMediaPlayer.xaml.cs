@@ -18,7 +18,7 @@ namespace Lips
 
 		private string mSource;
 		private bool mbDownloading = false;
-		private double mDownLoadProgressWeight = 1;
+		private double mDownloadProgressWeight = 1;
 		private Tween<double> mVolumeTween;
 
 		public LipsMediaPlayer()
@@ -47,7 +47,7 @@ namespace Lips
 			media.Source = new Uri(mSource, UriKind.RelativeOrAbsolute);
 		}
 
-		public double DownLoadProgress
+		public double DownloadProgress
 		{
 			get { return media.DownloadProgress; }
 		}
@@ -55,10 +55,10 @@ namespace Lips
 		/// <summary>
 		/// How much this clip counts toward its room's download progress.
 		/// </summary>
-		public double DownLoadProgressWeight
+		public double DownloadProgressWeight
 		{
-			get { return mDownLoadProgressWeight; }
-			set { mDownLoadProgressWeight = value; }
+			get { return mDownloadProgressWeight; }
+			set { mDownloadProgressWeight = value; }
 		}
 
 		public void Play()

@@ -40,17 +40,17 @@ namespace Lips
 			if( visible == true )
 			{					
 				// Progress 0 places main at 180, progress 1 at -110; 0.5 gives 180 - 290*0.5 = 35.
-				double top = 180;
-				double bottom = -110;
-				double diff = top-bottom;
-				double natural_y = top - diff*pct;// shift up
+				double right = 180;
+				double left = -110;
+				double diff = right-left;
+				double natural_x = right - diff*pct;// shift left
 
-				// The offset is read and written through Canvas.LeftProperty, so despite the _y
-				// names it moves main horizontally.
-				double current_y = (double)main.GetValue( Canvas.LeftProperty );
+				// The offset is read and written through Canvas.LeftProperty, so it moves main
+				// horizontally.
+				double current_x = (double)main.GetValue( Canvas.LeftProperty );
 				// slightly kill the velocity at the stops						
-				double target_y = current_y + (natural_y-current_y) * 0.30 ;
-				main.SetValue( Canvas.LeftProperty, target_y );
+				double target_x = current_x + (natural_x-current_x) * 0.30 ;
+				main.SetValue( Canvas.LeftProperty, target_x );
 				
 				// Each capsule gets its own slice of pct: at pct 0.2, cap_1 gets (0.2-0.1)/0.25 =
 				// 0.4 and the others get values outside 0..1.

@@ -86,25 +86,25 @@ namespace Lips
 			if ( downloadProgress < 1 )
 			{
 
-				ScaleTransform mTransform = new ScaleTransform();
-				mTransform.ScaleX = downloadProgress;
-				mTransform.ScaleY = 1;
-				mTransform.CenterX = 203;
-				mTransform.CenterY = 203;
+				ScaleTransform transform = new ScaleTransform();
+				transform.ScaleX = downloadProgress;
+				transform.ScaleY = 1;
+				transform.CenterX = 203;
+				transform.CenterY = 203;
 
-				assetMap[roomId].load_bar.RenderTransform = mTransform;
+				assetMap[roomId].load_bar.RenderTransform = transform;
 
 				// Swaps to the loader only on a change of state. If shown, the target is set out
 				// and back in, so a single frame leaves the visible flag true and the target at
 				// the in position.
 				if ( mActiveElement != loader )
 				{
-					Boolean tempBool = mVisible;
-					if ( tempBool == true ) Hide();
+					Boolean wasVisible = mVisible;
+					if ( wasVisible ) Hide();
 					loader.Visibility = Visibility.Visible;
 					arrow.Visibility = Visibility.Collapsed;
 					mActiveElement = loader;
-					if ( tempBool == true ) Show();
+					if ( wasVisible ) Show();
 				}
 			}
 			else
@@ -115,12 +115,12 @@ namespace Lips
 					// full progress.
 					if ( DownloadComplete != null ) DownloadComplete( this, EventArgs.Empty );
 
-					Boolean tempBool = mVisible;
-					if ( tempBool == true ) HideWithDelay( 0 );
+					Boolean wasVisible = mVisible;
+					if ( wasVisible ) HideWithDelay( 0 );
 					arrow.Visibility = Visibility.Visible;
 					loader.Visibility = Visibility.Collapsed;
 					mActiveElement = arrow;
-					if ( tempBool == true ) Show();
+					if ( wasVisible ) Show();
 				}
 			}
 

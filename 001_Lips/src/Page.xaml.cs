@@ -10,7 +10,7 @@ namespace Lips {
         /// <summary>
         /// Two XML files (localization and assets) must arrive before anything is initialized.
         /// </summary>
-        private int numDownloadesCount = 2;
+        private int numDownloadsCount = 2;
         /// <summary>
         /// When true, the game info panel is collapsed and its events are never wired.
         /// </summary>
@@ -32,7 +32,7 @@ namespace Lips {
         }
 
         #region Internals
-        private void InitNavagation() {
+        private void InitNavigation() {
             navManager.ChangeRoom += navManager_ChangeRoom;
             navManager.NavArrowOut += navManager_NavArrowOut;
             navManager.NavArrowOver += navManager_NavArrowOver;
@@ -72,11 +72,11 @@ namespace Lips {
 
         /// <summary>
         /// Runs once per successful download. Initialization starts only when the count reaches
-        /// numDownloadesCount, so a failed load stops startup.
+        /// numDownloadsCount, so a failed load stops startup.
         /// </summary>
         private void TryAllDownloadComplete() {
-            numDownloades++;
-            if (numDownloades >= numDownloadesCount) {
+            numDownloads++;
+            if (numDownloads >= numDownloadsCount) {
                 // The managers are initialized only after LipsData and LipsLocalization hold the
                 // downloaded data.
                 sfxManager.Init();
@@ -99,13 +99,13 @@ namespace Lips {
 
                 // Handlers are attached only after all managers are initialized, so no event
                 // reaches a half-built manager.
-                InitNavagation();
+                InitNavigation();
                 StartLipsExperience();
             }
         }
         #endregion
 
-        #region XMl downloads
+        #region XML downloads
 
         private void LocalizationXmlDownloadComplete(object sender, XmlLoaderEventArgs e) {
             // An error returns without counting, so this download never contributes to startup.
@@ -128,7 +128,7 @@ namespace Lips {
         #endregion
 
         #region Lips
-        private int numDownloades;
+        private int numDownloads;
         private bool inTransition;
 
         private void StartLipsExperience() {

@@ -33,7 +33,7 @@ namespace Lips {
             LipsMediaPlayer mediaPlayer = new LipsMediaPlayer();
             // The player is added to the canvas so it can load and play while the control stays
             // collapsed.
-            yourMom.Children.Add(mediaPlayer);
+            sfx_canvas.Children.Add(mediaPlayer);
 
             if (url != null) {
                 mediaPlayer.Source = url;

@@ -10,7 +10,7 @@ namespace Lips
 {
 	public partial class loadingMiniLoader : UserControl
 	{
-		private Tween<double> tweenMe;
+		private Tween<double> fadeTween;
 		private Tween<double> tween0;
 		private Tween<double> tween1;
 		private Tween<double> tween2;
@@ -20,7 +20,7 @@ namespace Lips
 		{
 			InitializeComponent();
 
-			DoShit();
+			InitTweens();
 		}
 
 		public void Init()
@@ -30,18 +30,18 @@ namespace Lips
 		public void Hide()
 		{
 			// Fades the whole control from 1 to 0 over 1 second, starting after an 8 second delay.
-			tweenMe = Tweener<double>.CreateTween(this, OpacityProperty, Quad.EaseOut, 1, 0, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(8));
+			fadeTween = Tweener<double>.CreateTween(this, OpacityProperty, Quad.EaseOut, 1, 0, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(8));
 
 
-			tweenMe.MotionFinished += tweenMe_MotionFinished;
+			fadeTween.MotionFinished += fadeTween_MotionFinished;
 
 		}
 
-		void tweenMe_MotionFinished( object sender, System.EventArgs e )
+		void fadeTween_MotionFinished( object sender, System.EventArgs e )
 		{
 			// Removes all five tweens once the fade ends so the dot pulses stop with the control,
 			// which then collapses.
-			Tweener<double>.RemoveTween(tweenMe);
+			Tweener<double>.RemoveTween(fadeTween);
 			Tweener<double>.RemoveTween(tween0);
 			Tweener<double>.RemoveTween(tween1);
 			Tweener<double>.RemoveTween(tween2);
@@ -49,7 +49,7 @@ namespace Lips
 			this.Visibility = Visibility.Collapsed;
 		}
 
-		private void DoShit()
+		private void InitTweens()
 		{
 			// Dots start 0.5 seconds apart with equal 2 second durations, so the pulse travels
 			// along the row.
