@@ -48,9 +48,7 @@ namespace Lips {
 
 		private void InitSheenImage(string path) {
 			Image small_image = new Image();
-			Uri il = new Uri(path, UriKind.RelativeOrAbsolute);
-			ImageSource image = new BitmapImage(il);
-			small_image.Source = image;
+			small_image.Source = new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
 
 			small_image.Visibility = Visibility.Collapsed;
 			sheen_canvas.Children.Add(small_image);

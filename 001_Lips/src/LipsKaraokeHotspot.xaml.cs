@@ -36,9 +36,7 @@ namespace Lips
 		private void InitSheenImage( string path )
 		{
 			Image myImage = new Image();
-			Uri myImageUri = new Uri(path, UriKind.RelativeOrAbsolute);
-			ImageSource myImageSource = new BitmapImage(myImageUri);
-			myImage.Source = myImageSource;
+			myImage.Source = new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
 			myImage.Visibility = Visibility.Collapsed;
 			sheen_canvas.Children.Add( myImage );	
 		}

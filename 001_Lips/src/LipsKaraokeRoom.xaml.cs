@@ -64,9 +64,7 @@ namespace Lips
             spot.hotspot.MouseEnter += new System.Windows.Input.MouseEventHandler(HotSpot_MouseEnter);
             spot.hotspot.MouseLeave += new System.Windows.Input.MouseEventHandler(HotSpot_MouseLeave);
 
-            Uri uri = new Uri(mRoomInfo.rolloverImage, UriKind.RelativeOrAbsolute);
-            ImageSource i = new BitmapImage(uri);
-            spot.hotspot_image.Source = i;
+            spot.hotspot_image.Source = new BitmapImage(new Uri(mRoomInfo.rolloverImage, UriKind.RelativeOrAbsolute));
         }
 
         private void InitMainVid(LipsMediaPlayer player, string source)

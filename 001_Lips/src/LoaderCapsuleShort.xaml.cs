@@ -15,7 +15,7 @@ namespace Lips {
 		private double mSparkleLeftOffset;
 		public bool Visible;
 
-		Selbetix.Silverlight.Tweening.Tween<double> tween;
+		Tween<double> tween;
 
 		public LoaderCapsuleShort() {
 			this.InitializeComponent();
@@ -37,9 +37,7 @@ namespace Lips {
 
 		private void InitSparkleFrame(string path) {
 			Image small_image = new Image();
-			Uri il = new Uri(path, UriKind.RelativeOrAbsolute);
-			ImageSource image = new BitmapImage(il);
-			small_image.Source = image;
+			small_image.Source = new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
 			small_image.Visibility = Visibility.Collapsed;
 			sparkles.Children.Add(small_image);
 		}
@@ -57,9 +55,9 @@ namespace Lips {
 					}
 				}
 				// Travel spans 82.75 px; pct 0.5 moves the mask 41.375 px.
-				mask_rect.SetValue(Canvas.LeftProperty, (double)(83 - 0.25) * pct);
+				mask_rect.SetValue(Canvas.LeftProperty, (83 - 0.25) * pct);
 				text_pct.Text = Math.Round(realPct * 100).ToString();
-				sparkles.SetValue(Canvas.LeftProperty, mSparkleLeftOffset + (double)(83 - 0.25) * pct);
+				sparkles.SetValue(Canvas.LeftProperty, mSparkleLeftOffset + (83 - 0.25) * pct);
 
 				// Each call advances one sparkle frame, so the sparkle rate follows how often
 				// progress is reported.

@@ -12,7 +12,7 @@ namespace Lips {
 		private int mVisibleImage;
 		private double mSparkleLeftOffset;
 		public bool Visible;
-		Selbetix.Silverlight.Tweening.Tween<double> tween; 
+		Tween<double> tween;
 
 		public LoaderCapsuleShorter () {
 			InitializeComponent();
@@ -35,9 +35,7 @@ namespace Lips {
 
 		private void InitSparkleFrame ( string path ) {
 			var img = new Image();
-			var imageUri = new Uri(path, UriKind.RelativeOrAbsolute);
-			ImageSource imageSource = new BitmapImage(imageUri);
-			img.Source = imageSource;
+			img.Source = new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
 			img.Visibility = Visibility.Collapsed;
 			sparkles.Children.Add(img);
 		}
